@@ -16,9 +16,9 @@ namespace Space_Attack
 		public const int Width = 48;
 		public const int Height = 48;
 		private static string[,] _alienBitmaps = new string[,] {
-			{"graphics\\invader32x32_1.bmp", "graphics\\invader32x32_2.bmp"}, 
-			{"graphics\\invader36x32_1.bmp", "graphics\\invader36x32_2.bmp"}, 
-			{"graphics\\invader40x32_1.bmp", "graphics\\invader40x32_2.bmp"}};
+			{"graphics/invader32x32_1.bmp", "graphics/invader32x32_2.bmp"}, 
+			{"graphics/invader36x32_1.bmp", "graphics/invader36x32_2.bmp"}, 
+			{"graphics/invader40x32_1.bmp", "graphics/invader40x32_2.bmp"}};
 		#endregion
 
 		#region Constructor

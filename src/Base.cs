@@ -10,7 +10,7 @@ namespace Space_Attack {
 
 		private const float _sizeX = 10;
 		private const float _sizeY = 20;
-		public const string _baseBitmap = "graphics\\Base.bmp";
+		public const string _baseBitmap = "graphics/Base.bmp";
 
 		#endregion
 

@@ -6,7 +6,7 @@ namespace Space_Attack {
 	/// </summary>
 	public class BaseShip : Sprite {
 		#region Private Constants
-		public const string _baseShipBitmap = "graphics\\Shooter40x32.bmp";
+		public const string _baseShipBitmap = "graphics/Shooter40x32.bmp";
 		private const double _speed = 150;
 		#endregion
 

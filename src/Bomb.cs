@@ -18,7 +18,7 @@ namespace Space_Attack
         /// <param name="x">Initial x position of the bomb sprite</param>
         /// <param name="y">Initial y position of the bomb sprite</param>
 		public Bomb(GameState gameState, float x, float y)
-			: base(gameState, x, y, "graphics\\bomb6x20.bmp") {
+			: base(gameState, x, y, "graphics/bomb6x20.bmp") {
 			Velocity = _initialVelocity;
 		}
 

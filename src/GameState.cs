@@ -35,9 +35,9 @@ namespace Space_Attack
 		public List<GameObject> GameObjects = new List<GameObject>();
 		private static Random _random = new Random();
 
-        private SoundPlayer _shoot = new SoundPlayer("sounds\\shoot.wav");
-        private SoundPlayer _explode = new SoundPlayer("sounds\\explode.wav");
-        private SoundPlayer _dead = new SoundPlayer("sounds\\dead.wav");
+        private SoundPlayer _shoot = new SoundPlayer("sounds/shoot.wav");
+        private SoundPlayer _explode = new SoundPlayer("sounds/explode.wav");
+        private SoundPlayer _dead = new SoundPlayer("sounds/dead.wav");
 
         private Font _font = new Font("Arial", 24);
         private Brush _brush = new SolidBrush(Color.White);
@@ -266,8 +266,8 @@ namespace Space_Attack
 			GameObjects.Add(_aliens);
 
 			// A ship icon drawn at the top left beside the lives count.
-			GameObjects.Add(new Sprite(this, 0, 0, "graphics\\shooter40x32.bmp"));
-			_explosion = new Sprite(this, 0, 0, "graphics\\shooterexplosion40x32_1.bmp", "graphics\\shooterexplosion40x32_2.bmp");
+			GameObjects.Add(new Sprite(this, 0, 0, "graphics/Shooter40x32.bmp"));
+			_explosion = new Sprite(this, 0, 0, "graphics/shooterexplosion40x32_1.bmp", "graphics/shooterexplosion40x32_2.bmp");
 			_isExploding = false;
 
 			Score = 0;

@@ -11,7 +11,7 @@ namespace Space_Attack {
 		/// Create a new instance of a missile.
 		/// </summary>
 		public Missile(GameState gameState, float x, float y)
-			: base(gameState, x, y, "graphics\\bomb6x20.bmp") {
+			: base(gameState, x, y, "graphics/bomb6x20.bmp") {
 			Velocity = _initialVelocity;
 		}
 

@@ -20,7 +20,7 @@ namespace Space_Attack
         /// </summary>
         /// <param name="gameState">reference to the game state class</param>
         public Saucer(GameState gameState)
-            : base(gameState, gameState.GameArea.Width, _saucerY, "graphics\\saucer64x32_1.bmp", "graphics\\saucer64x32_2.bmp") {
+            : base(gameState, gameState.GameArea.Width, _saucerY, "graphics/saucer64x32_1.bmp", "graphics/saucer64x32_2.bmp") {
             Velocity = _initialVelocity;
         }
 
