@@ -72,6 +72,7 @@ namespace Space_Attack {
 		/// </summary>
 		public void Reset() {
 			// Reloads from file because erosion draws straight into the frame bitmap.
+			_frames[0].Dispose();
 			_frames[0] = new Bitmap(_baseBitmap);
 		}
 
