@@ -58,7 +58,7 @@ namespace Space_Attack
             }
             _direction = _initialDirection;
             _speed = _initialSpeed;
-            _movement = AlienMovement.Right;
+            _movement = _initialMovement;
         }
 
         /// <summary>
@@ -145,8 +145,7 @@ namespace Space_Attack
         /// <param name="numberOfAliens">Number of invaders left.</param>
         /// <returns>Speed of invaders</returns>
         private float calculateSpeed(int numberOfAliens) {
-            // Divides by 55.0 rather than _maxAliens; both are 55 while the grid stays 11 by 5.
-            return _initialSpeed - (_initialSpeed - _maximumSpeed) * (_maxAliens - numberOfAliens) / 55.0f;
+            return _initialSpeed - (_initialSpeed - _maximumSpeed) * (_maxAliens - numberOfAliens) / _maxAliens;
         }
 
         public override void Draw(Graphics graphics) {
