@@ -266,7 +266,7 @@ namespace Space_Attack
 			GameObjects.Add(_aliens);
 
 			// A ship icon drawn at the top left beside the lives count.
-			GameObjects.Add(new Sprite(this, 0, 0, "graphics/Shooter40x32.bmp"));
+			GameObjects.Add(new Sprite(this, 0, 0, BaseShip._baseShipBitmap));
 			_explosion = new Sprite(this, 0, 0, "graphics/shooterexplosion40x32_1.bmp", "graphics/shooterexplosion40x32_2.bmp");
 			_isExploding = false;
 
