@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 
 namespace Space_Attack {
 	/// <summary>
@@ -11,9 +12,9 @@ namespace Space_Attack {
         /// <param name="val1">The first PointF to compare.</param>
         /// <param name="val2">The second PointF to compare.</param>
         /// <returns>The minimum of the two PointF.</returns>
-		public static System.Drawing.PointF Min(System.Drawing.PointF val1, System.Drawing.PointF val2) {
+		public static PointF Min(PointF val1, PointF val2) {
 			// Takes each axis separately, so the result can mix coordinates from both points.
-			return new System.Drawing.PointF(Math.Min(val1.X, val2.X), Math.Min(val1.Y, val2.Y));
+			return new PointF(Math.Min(val1.X, val2.X), Math.Min(val1.Y, val2.Y));
 		}
 
         /// <summary>
@@ -22,9 +23,9 @@ namespace Space_Attack {
         /// <param name="val1">The first PointF to compare.</param>
         /// <param name="val2">The second PointF to compare.</param>
         /// <returns>The maximum of the two PointF.</returns>
-		public static System.Drawing.PointF Max(System.Drawing.PointF val1, System.Drawing.PointF val2) {
+		public static PointF Max(PointF val1, PointF val2) {
 			// Used to find the fleet's far corner; X and Y can come from different invaders.
-			return new System.Drawing.PointF(Math.Max(val1.X, val2.X), Math.Max(val1.Y, val2.Y));
+			return new PointF(Math.Max(val1.X, val2.X), Math.Max(val1.Y, val2.Y));
 		}
 	}
 }
