@@ -8,8 +8,8 @@ namespace Space_Attack {
 	public class Base : Sprite {
 		#region Private Constants
 
-		private const float _sizeX = 10;
-		private const float _sizeY = 20;
+		private const float _erosionWidth = 10;
+		private const float _erosionHeight = 20;
 		public const string _baseBitmap = "graphics/Base.bmp";
 
 		#endregion
@@ -54,7 +54,7 @@ namespace Space_Attack {
 			using (Graphics graphics = Graphics.FromImage(_frames[0])) {
 				// Cuts a 10 by 20 ellipse whose top sits 10 pixels above the impact point and
 				// centred on the projectile.
-				graphics.FillEllipse(Brushes.Black, point.X - Location.X - _sizeX / 2 + 3, point.Y - Location.Y - _sizeX, _sizeX, _sizeY);
+				graphics.FillEllipse(Brushes.Black, point.X - Location.X - _erosionWidth / 2 + 3, point.Y - Location.Y - _erosionWidth, _erosionWidth, _erosionHeight);
 			}
 		}
 
