@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Space_Attack.Tests {
 	/// <summary>
-	/// The jobs of a game in play, driven through GameState as the window drives it.
+	/// A game in play, driven through GameState as the window drives it.
 	/// </summary>
 	public class GameTests {
 		private GameState _game = new GameState(new SizeF(800, 600));
